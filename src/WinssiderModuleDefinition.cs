@@ -41,6 +41,7 @@ namespace Winssider {
         /// begin arriving.
         /// </summary>
         public void Initialize() {
+            _winssiderLicenseService.Start();
             _winssiderUiComposer.SetUpViews();
             // When the user picks another adapter, the emitter rescans with that adapter.
             _eventAggregator.GetEvent<NetworkAdapterSelectedEvent>().Subscribe(OnNetworkAdapterSelected);
