@@ -1,10 +1,8 @@
+// Stand-in for the vendor's menu view; MenuBootstrapper puts it in MenuContentRegion.
 namespace MetaGeek.Shared.Infrastructure.MenuManager {
     using System.ComponentModel.Composition;
     using System.Windows.Controls;
 
-    /// <summary>
-    /// Stand-in for the vendor's menu view; MenuBootstrapper puts it in MenuContentRegion.
-    /// </summary>
     [Export]
     public partial class MenuUserControl : UserControl {
         [ImportingConstructor]

@@ -1,10 +1,8 @@
+// Stand-in for the vendor's feedback window: Send hands the text to the feedback server and closes.
 namespace MetaGeek.Inssider.Infrastructure.Views {
     using System.Windows;
     using MetaGeek.Inssider.Infrastructure.ViewModels;
 
-    /// <summary>
-    /// Stand-in for the vendor's feedback window: Send hands the text on and closes.
-    /// </summary>
     public partial class CustomerFeedback : Window {
         public CustomerFeedback() {
             InitializeComponent();
