@@ -26,10 +26,10 @@ namespace Winssider.Models {
         }
 
         /// <summary>
-        /// Returns a new Bitmap copy on each call; the caller owns it and should dispose it.
+        /// Returns the new Bitmap that the resource reader makes on each call; the caller owns it and should dispose it.
         /// </summary>
         public override Image GetUpdateAppImage() {
-            return new Bitmap(Resources.icon);
+            return Resources.icon;
         }
     }
 }
