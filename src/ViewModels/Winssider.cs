@@ -193,7 +193,7 @@ namespace Winssider.ViewModels
         private void SetNoAdapterState()
         {
             this.ItsState = AppStateType.NoAdapter;
-            this.ItsMesssage = "No Wi-Fi Adapters Detected";
+            this.ItsMessage = "No Wi-Fi Adapters Detected";
         }
 
         private void OnNetworkDataGroupAvailable(NetworkDataGroupCollectionInfo collectionInfo)
@@ -209,21 +209,21 @@ namespace Winssider.ViewModels
             if ((long)collectionInfo.ItsFullCollectionCount == 0)
             {
                 this.ItsState = AppStateType.WaitingForData;
-                this.ItsMesssage = "Waiting for Wi-Fi data";
+                this.ItsMessage = "Waiting for Wi-Fi data";
                 return;
             }
             // Data exists but the filter removed every item.
             if (!collectionInfo.ItsFilteredCollection.Any())
             {
                 this.ItsState = AppStateType.AllDataFilteredOut;
-                this.ItsMesssage = "All Wi-Fi Data Filtered Out";
+                this.ItsMessage = "All Wi-Fi Data Filtered Out";
                 return;
             }
             this.ItsState = AppStateType.ApplicationReady;
-            this.ItsMesssage = string.Empty;
+            this.ItsMessage = string.Empty;
         }
 
-        public string ItsMesssage
+        public string ItsMessage
         {
             get
             {
@@ -236,7 +236,7 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.message = value;
-                this.RaisePropertyChanged<string>(() => this.ItsMesssage);
+                this.RaisePropertyChanged<string>(() => this.ItsMessage);
             }
         }
 
