@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using MetaGeek.AccessPointModel.Events;
@@ -27,7 +28,7 @@ namespace Winssider.ViewModels
         private string header;
         private string footer;
         private string shortVersion;
-        private System.Collections.Generic.List<string> licenseStrings;
+        private List<string> licenseStrings;
 
         /// <summary>
         /// The license service parameter is required for composition but never stored or used here.
@@ -57,7 +58,7 @@ namespace Winssider.ViewModels
             // Default covers any license type other than trial or user, leaving the product key
             // line empty.
             string licensedTo = LocalizedValueResolver.Localize("_none");
-            UserRegistrationInfo itsUserRegistrationInfo = license.ItsUserRegistrationInfo;
+            UserRegistrationInfo userRegistrationInfo = license.ItsUserRegistrationInfo;
             string productKey = string.Empty;
             switch (license.ItsLicenseType)
             {
@@ -71,23 +72,22 @@ namespace Winssider.ViewModels
                         // Only user licenses read registration info, so a null
                         // ItsUserRegistrationInfo is tolerated for trial and other types but would
                         // throw here.
-                        licensedTo = itsUserRegistrationInfo.ItsUserName;
-                        productKey = itsUserRegistrationInfo.ItsCachedProductKey;
+                        licensedTo = userRegistrationInfo.ItsUserName;
+                        productKey = userRegistrationInfo.ItsCachedProductKey;
                         break;
                     }
             }
-            System.Collections.Generic.List<string> strings = new System.Collections.Generic.List<string>();
+            List<string> strings = new List<string>();
             strings.Add(string.Format(LocalizedValueResolver.Localize("_licensedTo"), licensedTo));
             // The enum value is formatted by its name, so renaming a LicenseTypeEnum member
             // changes the displayed text.
             strings.Add(string.Format(LocalizedValueResolver.Localize("_licenseType"), license.ItsLicenseType));
             // The third line may be empty; the list keeps a fixed count and position either way.
             strings.Add(productKey);
-            System.Collections.Generic.List<string> newLicenseStrings = strings;
-            this.ItsLicenseStrings = newLicenseStrings;
+            this.ItsLicenseStrings = strings;
         }
 
-        public System.Collections.Generic.List<string> ItsLicenseStrings
+        public List<string> ItsLicenseStrings
         {
             get
             {
@@ -98,7 +98,7 @@ namespace Winssider.ViewModels
             set
             {
                 this.licenseStrings = value;
-                this.RaisePropertyChanged<System.Collections.Generic.List<string>>(() => this.ItsLicenseStrings);
+                this.RaisePropertyChanged(() => this.ItsLicenseStrings);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Winssider.ViewModels
             set
             {
                 this.header = value;
-                this.RaisePropertyChanged<string>(() => this.ItsHeader);
+                this.RaisePropertyChanged(() => this.ItsHeader);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.footer = value;
-                this.RaisePropertyChanged<string>(() => this.ItsFooter);
+                this.RaisePropertyChanged(() => this.ItsFooter);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.shortVersion = value;
-                this.RaisePropertyChanged<string>(() => this.ItsShortVersion);
+                this.RaisePropertyChanged(() => this.ItsShortVersion);
             }
         }
     }
@@ -175,8 +175,8 @@ namespace Winssider.ViewModels
 
         private void SubscribeToEvents()
         {
-            (this.eventAggregator.GetEvent<NetworkDataGroupAvailableEvent>()).Subscribe((NetworkDataGroupCollectionInfo collectionInfo) => this.OnNetworkDataGroupAvailable(collectionInfo));
-            (this.eventAggregator.GetEvent<NetworkAdapterListUpdatedEvent>()).Subscribe((NetworkAdapterListInfo adapterListInfo) => this.OnNetworkAdapterListUpdated(adapterListInfo));
+            this.eventAggregator.GetEvent<NetworkDataGroupAvailableEvent>().Subscribe(this.OnNetworkDataGroupAvailable);
+            this.eventAggregator.GetEvent<NetworkAdapterListUpdatedEvent>().Subscribe(this.OnNetworkAdapterListUpdated);
         }
 
         private void OnNetworkAdapterListUpdated(NetworkAdapterListInfo adapterListInfo)
@@ -206,7 +206,7 @@ namespace Winssider.ViewModels
             }
             // An empty full collection is checked before the filtered one, so "waiting" wins over
             // "filtered out" when nothing has been seen yet.
-            if ((long)collectionInfo.ItsFullCollectionCount == 0)
+            if (collectionInfo.ItsFullCollectionCount == 0)
             {
                 this.ItsState = AppStateType.WaitingForData;
                 this.ItsMessage = "Waiting for Wi-Fi data";
@@ -236,7 +236,7 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.message = value;
-                this.RaisePropertyChanged<string>(() => this.ItsMessage);
+                this.RaisePropertyChanged(() => this.ItsMessage);
             }
         }
 
@@ -255,8 +255,8 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.state = value;
-                this.RaisePropertyChanged<AppStateType>(() => this.ItsState);
-                ((AppStateChangedEvent)this.eventAggregator.GetEvent<AppStateChangedEvent>()).Publish(this.state);
+                this.RaisePropertyChanged(() => this.ItsState);
+                this.eventAggregator.GetEvent<AppStateChangedEvent>().Publish(this.state);
             }
         }
     }
@@ -289,7 +289,7 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.networkDataGroupSelected = value;
-                this.RaisePropertyChanged<bool>(() => this.ItsNetworkDataGroupSelectedFlag);
+                this.RaisePropertyChanged(() => this.ItsNetworkDataGroupSelectedFlag);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Winssider.ViewModels
                     return;
                 }
                 this.networkDataGroupType = value;
-                this.RaisePropertyChanged<GroupType>(() => this.ItsNetworkDataGroupType);
+                this.RaisePropertyChanged(() => this.ItsNetworkDataGroupType);
             }
         }
 
@@ -328,9 +328,9 @@ namespace Winssider.ViewModels
 
         private void SubscribeToEvents()
         {
-            (this.eventAggregator.GetEvent<NetworkGroupSelectedEvent>()).Subscribe((INetworkDataGroup networkDataGroup) => this.OnNetworkGroupSelected(networkDataGroup));
-            (this.eventAggregator.GetEvent<NetworkGroupTypeSelectedEvent>()).Subscribe((NetworkGroupTypeSelectionInfo selectionInfo) => this.OnNetworkGroupTypeSelected(selectionInfo));
-            (this.eventAggregator.GetEvent<NetworkGroupDetailsClosedEvent>()).Subscribe((EventArgs args) => this.OnNetworkGroupDetailsClosed(args));
+            this.eventAggregator.GetEvent<NetworkGroupSelectedEvent>().Subscribe(this.OnNetworkGroupSelected);
+            this.eventAggregator.GetEvent<NetworkGroupTypeSelectedEvent>().Subscribe(this.OnNetworkGroupTypeSelected);
+            this.eventAggregator.GetEvent<NetworkGroupDetailsClosedEvent>().Subscribe(this.OnNetworkGroupDetailsClosed);
         }
 
         private void OnNetworkGroupTypeSelected(NetworkGroupTypeSelectionInfo selectionInfo)
