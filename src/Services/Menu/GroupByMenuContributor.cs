@@ -89,14 +89,14 @@ namespace Winssider.Services.Menu
         /// Selects SSID grouping from the menu; the source is tagged Menu so the synchronizer can
         /// tell where the change came from.
         /// </summary>
-        private void groupType1()
+        private void selectGroupByESSID()
         {
             groupByRadio.ItsCheckedFlag = false;
             groupByESSID.ItsCheckedFlag = true;
             itsSelectedGroupTypeSynchronizer.SynchronizeWithGroupType(GroupType.SSID, GroupTypeSelectionSourceType.Menu);
         }
 
-        private void groupType2()
+        private void selectGroupByRadio()
         {
             groupByRadio.ItsCheckedFlag = true;
             groupByESSID.ItsCheckedFlag = false;
@@ -107,19 +107,19 @@ namespace Winssider.Services.Menu
         {
             // Initial check marks come from the synchronizer's current selection rather than a
             // fixed default.
-            GroupType itsGroupType = itsSelectedGroupTypeSynchronizer.ItsSelectedGroupType;
+            GroupType groupType = itsSelectedGroupTypeSynchronizer.ItsSelectedGroupType;
             MGMenuItem view = new MGMenuItem("View", 4);
             groupByRadio = new MGMenuItem("Group by Radio", 10)
                            {
                                ItsCheckableFlag = true,
-                               ItsCheckedFlag = (itsGroupType == GroupType.Radio),
-                               ItsCommand = new DelegateCommand(groupType2, () => (appState != AppStateType.NoNetworkAdaptersFound))
+                               ItsCheckedFlag = (groupType == GroupType.Radio),
+                               ItsCommand = new DelegateCommand(selectGroupByRadio, () => (appState != AppStateType.NoNetworkAdaptersFound))
                            };
             groupByESSID = new MGMenuItem("Group by ESSID", 9)
                            {
                                ItsCheckableFlag = true,
-                               ItsCheckedFlag = (itsGroupType == GroupType.SSID),
-                               ItsCommand = new DelegateCommand(groupType1, () => (appState != AppStateType.NoNetworkAdaptersFound))
+                               ItsCheckedFlag = (groupType == GroupType.SSID),
+                               ItsCommand = new DelegateCommand(selectGroupByESSID, () => (appState != AppStateType.NoNetworkAdaptersFound))
                            };
 
             itsMenuService.Register(view);

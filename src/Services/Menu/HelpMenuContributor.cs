@@ -18,7 +18,7 @@ namespace Winssider.Services.Menu
     [Export(typeof(HelpMenuContributor))]
     class HelpMenuContributor : IMenuItemHandler
     {
-        private MGMenuItem onlineForum;
+        private MGMenuItem customerFeedbackMenuItem;
 
         [Import]
         private MetaGeek.Inssider.Infrastructure.ViewModels.CustomerFeedbackViewModel customerFeedbackViewModel;
@@ -95,13 +95,11 @@ namespace Winssider.Services.Menu
         {
             MGMenuFactory factory = itsMenuService.ItsMenuFactory;
             MGMenuItem helpMenu = factory.HelpMenuItem;
-            // The feedback item is stored in the onlineForum field; that field holds no forum
-            // entry.
-            this.onlineForum = new MGMenuItem(LocalizedValueResolver.Localize("_customerFeedbackMenuTitle"), 3)
+            this.customerFeedbackMenuItem = new MGMenuItem(LocalizedValueResolver.Localize("_customerFeedbackMenuTitle"), 3)
             {
                 ItsCommand = new DelegateCommand(showFeedbackWindow)
             };
-            itsMenuService.Register(onlineForum, helpMenu);
+            itsMenuService.Register(customerFeedbackMenuItem, helpMenu);
         }
 
         private void showFeedbackWindow()

@@ -90,9 +90,7 @@ namespace Winssider.Services.Menu
                                                           ItsCheckedFlag =
                                                               item.Equals(itsNetworkAdaptersProvider.ItsSelectedNetworkAdapterInfo),
                                                           ItsCommand =
-                                                              new DelegateCommand
-                                                              <AdapterMenuEntry
-                                                              >(ChangeSelectedAdapter)
+                                                              new DelegateCommand<AdapterMenuEntry>(ChangeSelectedAdapter)
                                                       };
                 networkAdapterMGMenuItem.ItsCommandParameter = new AdapterMenuEntry(networkAdapterMGMenuItem, item);
                 itsMenuService.Register(networkAdapterMGMenuItem, itsWifiAdaptersMenu);
@@ -104,9 +102,8 @@ namespace Winssider.Services.Menu
             }
         }
 
-        private void ChangeSelectedAdapter(object obj)
+        private void ChangeSelectedAdapter(AdapterMenuEntry parameter)
         {
-            AdapterMenuEntry parameter = (AdapterMenuEntry) obj;
             // Clicking the already-selected item would toggle its check off; it is forced back on
             // so one adapter always stays checked.
             if (parameter.menuItem.Equals(itsSelectedAdapterMGMenuItem))
