@@ -44,11 +44,11 @@ namespace Winssider.Services {
                     // The region manager is an imported field and is set only after this
                     // constructor runs; a state change raised before composition completes would
                     // find it null.
-                    ViewManager.SetUpView(_iregionManager, "ApplicationStateFullContentRegion", _appStateView, true);
+                    ViewManager.SetUpView(_regionManager, "ApplicationStateFullContentRegion", _appStateView, true);
                     break;
                 default:
                     RemoveRegionViewIfPresent("ApplicationStateFullContentRegion");
-                    ViewManager.SetUpView(_iregionManager, "ApplicationStateContentRegion", _appStateView, true);
+                    ViewManager.SetUpView(_regionManager, "ApplicationStateContentRegion", _appStateView, true);
                     break;
             }
         }
@@ -58,7 +58,7 @@ namespace Winssider.Services {
         /// removing so the region releases the view as active content.
         /// </summary>
         private void RemoveRegionViewIfPresent(string regionName) {
-            IRegion region = _iregionManager.Regions[regionName];
+            IRegion region = _regionManager.Regions[regionName];
             if (region.Views.Contains(_appStateView)) {
                 region.Deactivate(_appStateView);
                 region.Remove(_appStateView);
@@ -96,7 +96,7 @@ namespace Winssider.Services {
         private RadioRssiOverTimeView _radioRssiOverTimeView;
 
         [Import]
-        private IRegionManager _iregionManager;
+        private IRegionManager _regionManager;
 
         [Import]
         private TwoGhzView _twoGhzView;
@@ -107,16 +107,16 @@ namespace Winssider.Services {
         /// </summary>
         internal void SetUpViews() {
 
-            ViewManager.SetUpView(_iregionManager, "NoTabMainContentRegion", _dashboardView, false);
+            ViewManager.SetUpView(_regionManager, "NoTabMainContentRegion", _dashboardView, false);
 
-            ViewManager.SetUpView(_iregionManager, "TwoGhzGraphContentRegion", _twoGhzView, false);
-            ViewManager.SetUpView(_iregionManager, "FiveGhzGraphContentRegion", _fiveGhzView, false);
-            ViewManager.SetUpView(_iregionManager, "GroupDetailsHeaderContentRegion", _groupDetailsHeaderView, false);
-            ViewManager.SetUpView(_iregionManager, "GroupTableContentRegion", _groupTableView, false);
-            ViewManager.SetUpView(_iregionManager, "GroupSummaryContentRegion", _groupSummaryView, false);
-            ViewManager.SetUpView(_iregionManager, "GroupMembersTableContentRegion", _groupMembersTableView, false);
-            ViewManager.SetUpView(_iregionManager, "GroupTimegraphContentRegion", _radioRssiOverTimeView, false);
-            ViewManager.SetUpView(_iregionManager, "GroupTypeSelectorContentRegion", _groupTypeSelectorView, false);
+            ViewManager.SetUpView(_regionManager, "TwoGhzGraphContentRegion", _twoGhzView, false);
+            ViewManager.SetUpView(_regionManager, "FiveGhzGraphContentRegion", _fiveGhzView, false);
+            ViewManager.SetUpView(_regionManager, "GroupDetailsHeaderContentRegion", _groupDetailsHeaderView, false);
+            ViewManager.SetUpView(_regionManager, "GroupTableContentRegion", _groupTableView, false);
+            ViewManager.SetUpView(_regionManager, "GroupSummaryContentRegion", _groupSummaryView, false);
+            ViewManager.SetUpView(_regionManager, "GroupMembersTableContentRegion", _groupMembersTableView, false);
+            ViewManager.SetUpView(_regionManager, "GroupTimegraphContentRegion", _radioRssiOverTimeView, false);
+            ViewManager.SetUpView(_regionManager, "GroupTypeSelectorContentRegion", _groupTypeSelectorView, false);
 
             // set initial content
             RegenerateAndWireUpViewStates(_appStateViewModel.ItsState);

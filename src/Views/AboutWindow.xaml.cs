@@ -49,9 +49,9 @@ namespace Winssider.Views
             {
                 MessageBox.Show(winException.Message + LocalizedValueResolver.Localize("_homePageAccessProblemsMessage").Replace("\\r\\n", Environment.NewLine));
             }
-            catch (FileNotFoundException e2)
+            catch (FileNotFoundException fileNotFoundException)
             {
-                MessageBox.Show(e2.Message + LocalizedValueResolver.Localize("_homePageAccessProblemsMessage").Replace("\\r\\n", Environment.NewLine));
+                MessageBox.Show(fileNotFoundException.Message + LocalizedValueResolver.Localize("_homePageAccessProblemsMessage").Replace("\\r\\n", Environment.NewLine));
             }
         }
     }
